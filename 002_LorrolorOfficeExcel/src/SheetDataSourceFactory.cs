@@ -1,0 +1,201 @@
+namespace Lorrolor.Office.Excel
+{
+    using System.Data;
+    using System.Drawing;
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// 提供 工作表单元格数据源的工厂类。
+    /// </summary>
+    public sealed class SheetDataSourceFactory
+    {
+        /// <summary>
+        /// 创建带标题行（自动生成表头行）的工作表源数据。
+        /// </summary>
+        /// <param name="title">工作表标题。</param>
+        /// <param name="dataTable">数据源。</param>
+        /// <returns>工作表的数据源。</returns>
+        public static SheetDataSource CreateHeaderTitleTable(string title, DataTable dataTable)
+        {
+            // A null table or one with no columns yields null instead of an empty source, so
+            // callers must check the result.
+            if (dataTable == null || dataTable.Columns.Count == 0)
+            {
+                return null;
+            }
+
+            // Works on a copy so the caller's table never gains the two inserted rows.
+            var dataTableClone = dataTable.Copy();
+
+            // 创建标题行
+            var titleRow = dataTableClone.NewRow();
+            // The title goes in the first column only. The other cells of this row stay empty, and
+            // the merge below spans it across the full width.
+            titleRow[0] = title;
+
+            // 工作表第1行记录标题行
+            dataTableClone.Rows.InsertAt(titleRow, 0);
+
+            // 创建标题行—列标题
+            var columnTitleRow = dataTableClone.NewRow();
+            // Every column receives its name as text. If a column is typed, for example as int,
+            // assigning a name it cannot convert to will throw.
+            for (int i = 0; i < dataTableClone.Columns.Count; i++)
+            {
+                columnTitleRow[i] = dataTableClone.Columns[i].ColumnName;
+            }
+
+            // 工作表第2行记录标题行—列标题行
+            dataTableClone.Rows.InsertAt(columnTitleRow, 1);
+
+            // Style rows 1 and 2 target the title and header rows, which are the first two sheet
+            // rows. RowIndex 0 appears to act as a catch-all default and is left as configured.
+            var source = new SheetDataSource()
+            {
+                SheetName = title,
+                AutoColumnWidth = true,
+                Data = dataTableClone,
+                DataStyles = new List<DataStyle>()
+                {
+                    new DataStyle()
+                    {
+                        // This entry is the title style, 16pt and centred. Removing the title row
+                        // would shift the header onto row 1 and mismatch these styles.
+                        RowIndex = 1,
+                        ColumnIndex = 0,
+                        DataType = CellDataType.String,
+                        CellStyle = new CellStyle()
+                        {
+                            HorizontalAlignment = Horizontal.Center,
+                            VerticalAlignment = Vertical.Center,
+                            FontSize = 16
+                        }
+                    },
+                    new DataStyle()
+                    {
+                        RowIndex = 2,
+                        ColumnIndex = 0,
+                        DataType = CellDataType.String,
+                        CellStyle = new CellStyle()
+                        {
+                            HorizontalAlignment = Horizontal.Center,
+                            VerticalAlignment = Vertical.Center,
+                            Background = Color.LightSkyBlue,
+                            FontBold = true
+                        }
+                    },
+                    new DataStyle()
+                    {
+                        RowIndex = 0,
+                        ColumnIndex = 0,
+                        CellStyle = new CellStyle()
+                        {
+                            HorizontalAlignment = Horizontal.Center,
+                            VerticalAlignment = Vertical.Center
+                        }
+                    }
+                },
+                MergePoints = new List<MergePoint>()
+                {
+                    new MergePoint(1, 1, 1, dataTable.Columns.Count)
+                },
+                RowHeights = new List<RowHeight>()
+                {
+                    new RowHeight()
+                    {
+                        // The row-height indices here appear to be 0-based relative to the data,
+                        // unlike the 1-based style rows. The title row takes height 35 and other
+                        // rows take 20, so do not align the two sets without checking the writer.
+                        RowIndex = 0,
+                        Height = 20
+                    },
+                    new RowHeight()
+                    {
+                        RowIndex = 1,
+                        Height = 35
+                    }
+                }
+            };
+
+            // The merge is built from the original column count, which equals the clone's. For a
+            // 5-column table it spans row 1, columns 1 to 5.
+            return source;
+        }
+
+        /// <summary>
+        /// 创建工作表源数据。
+        /// </summary>
+        /// <param name="dataTable">数据源。</param>
+        /// <returns>工作表的数据源。</returns>
+        public static SheetDataSource CreateHeaderTable(DataTable dataTable)
+        {
+            // Same rule as the titled variant: a null or column-less table returns null.
+            if (dataTable == null || dataTable.Columns.Count == 0)
+            {
+                return null;
+            }
+
+            // The copy keeps the caller's table free of the header row.
+            var dataTableClone = dataTable.Copy();
+
+            // 创建列标题行
+            var columnTitleRow = dataTableClone.NewRow();
+            for (int i = 0; i < dataTableClone.Columns.Count; i++)
+            {
+                columnTitleRow[i] = dataTableClone.Columns[i].ColumnName;
+            }
+
+            // 工作表第1行记录列标题行
+            dataTableClone.Rows.InsertAt(columnTitleRow, 0);
+
+            // No SheetName is set, so the default sheet name applies. No merge is needed without a
+            // title row.
+            var source = new SheetDataSource()
+            {
+                AutoColumnWidth = true,
+                Data = dataTableClone,
+                DataStyles = new List<DataStyle>()
+                {
+                    new DataStyle()
+                    {
+                        // Style row 1 is the column-name header, because it is the first sheet row
+                        // when there is no title.
+                        RowIndex = 1,
+                        ColumnIndex = 0,
+                        DataType = CellDataType.String,
+                        CellStyle = new CellStyle()
+                        {
+                            HorizontalAlignment = Horizontal.Center,
+                            VerticalAlignment = Vertical.Center,
+                            Background = Color.LightSkyBlue,
+                            FontBold = true
+                        }
+                    },
+                    new DataStyle()
+                    {
+                        RowIndex = 0,
+                        ColumnIndex = 0,
+                        DataType = CellDataType.String,
+                        CellStyle = new CellStyle()
+                        {
+                            HorizontalAlignment = Horizontal.Center,
+                            VerticalAlignment = Vertical.Center
+                        }
+                    }
+                },
+                RowHeights = new List<RowHeight>()
+                {
+                    new RowHeight()
+                    {
+                        // Only a default height is given. The header row gets no height of its
+                        // own.
+                        RowIndex = 0,
+                        Height = 20
+                    }
+                }
+            };
+
+            return source;
+        }
+    }
+}
