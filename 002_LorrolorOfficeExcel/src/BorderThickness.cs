@@ -26,6 +26,15 @@ namespace Lorrolor.Office.Excel
         public BorderLineStyle Bottom { get; set; }
 
         /// <summary>
+        /// 初始化类型 <see cref="BorderThickness"/> 结构的新实例，四边使用相同的样式。
+        /// </summary>
+        /// <param name="style">四边的边框样式。</param>
+        public BorderThickness(BorderLineStyle style)
+            : this(style, style, style, style)
+        {
+        }
+
+        /// <summary>
         /// 初始化类型 <see cref="BorderThickness"/> 结构的新实例。
         /// </summary>
         /// <param name="left">左边框。</param>

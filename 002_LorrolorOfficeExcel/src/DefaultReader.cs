@@ -140,14 +140,14 @@ namespace Lorrolor.Office.Excel
         /// <returns>变量的值。</returns>
         protected virtual object GetCellValue(Cell cell, SharedStringTablePart stringTablePart)
         {
-            // A cell with no value, including an empty inline-string cell, returns null.
-            if (cell == null || cell.CellValue == null)
+            // A cell with neither a value nor an inline string returns null.
+            if (cell == null || (cell.CellValue == null && cell.InlineString == null))
             {
                 return null;
             }
 
             // The raw text is the fallback for numbers, booleans and any types not handled below.
-            object inputValue = cell.CellValue.InnerText;
+            object inputValue = cell.CellValue == null ? null : cell.CellValue.InnerText;
 
             if (cell.DataType != null)
             {

@@ -1,8 +1,10 @@
 using DocumentFormat.OpenXml;
+using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -44,6 +46,100 @@ namespace Lorrolor.Office.Excel
         public DefaultWriter(Stream stream) : base(stream, true)
         {
             _cellStyleIndexs = new Dictionary<CellStyle, uint>();
+        }
+
+        /// <summary>
+        /// 写入Excel文件数据
+        /// </summary>
+        /// <param name="dataSources">数据源集合</param>
+        public void WriteData(IEnumerable<SheetDataSource> dataSources)
+        {
+            if (dataSources == null)
+            {
+                return;
+            }
+            var sources = dataSources.Where(u => u != null).ToList();
+
+            // 新文档创建工作簿，模板保留自身的工作簿
+            var workbookPart = this._document.WorkbookPart ?? this._document.AddWorkbookPart();
+            if (workbookPart.Workbook == null)
+            {
+                workbookPart.Workbook = new Workbook();
+            }
+            if (workbookPart.Workbook.Sheets == null)
+            {
+                workbookPart.Workbook.Sheets = new Sheets();
+            }
+
+            // 样式缓存不接受重复的CellStyle，所以对全部数据源的样式只创建一次
+            this.styleSheetWriter = StyleBuilder.StyleSheetBuilder.Create(workbookPart);
+            this.CreateCellStyle(sources.Where(u => u.DataStyles != null).SelectMany(u => u.DataStyles));
+
+            // 启用共享字符串表时，工作簿需要共享字符串部件
+            if (sources.Any(u => u.IsEnableSharedStringTable) && workbookPart.SharedStringTablePart == null)
+            {
+                workbookPart.AddNewPart<SharedStringTablePart>().SharedStringTable = new SharedStringTable();
+            }
+
+            foreach (var dataSource in sources.Where(u => u.Data != null))
+            {
+                var worksheet = this.GetWorksheet(workbookPart, dataSource);
+                var sheetData = worksheet.GetFirstChild<SheetData>();
+
+                // 隐藏网格线
+                if (dataSource.HideGridLines)
+                {
+                    if (worksheet.SheetViews == null)
+                    {
+                        worksheet.SheetViews = new SheetViews(new SheetView { WorkbookViewId = 0 });
+                    }
+                    worksheet.SheetViews.GetFirstChild<SheetView>().ShowGridLines = false;
+                }
+
+                this.WriteColumnWidth(worksheet, dataSource.AutoColumnWidth, dataSource.ColumnWidths, dataSource.Data);
+
+                // 模板行为工作表中 RowIndex 所在的行
+                Row templateRow = null;
+                if (dataSource.CopyTemplateRow)
+                {
+                    templateRow = sheetData.Elements<Row>()
+                        .FirstOrDefault(u => u.RowIndex != null && u.RowIndex.Value == dataSource.RowIndex);
+                }
+
+                this.WriterSheet(sheetData, dataSource, templateRow);
+                this.WriterRowHeight(sheetData, dataSource.RowHeights);
+                this.WriterGroupStyle(sheetData, dataSource.GroupStyles);
+                this.MergeCells(worksheet, dataSource.MergePoints);
+            }
+        }
+
+        /// <summary>
+        /// 获取数据源的工作表
+        /// </summary>
+        /// <param name="workbookPart">工作簿</param>
+        /// <param name="dataSource">数据源</param>
+        /// <returns>SheetIndex 所在的工作表，不存在时依次新建 Sheet1、Sheet2、...；SheetName 为其重命名</returns>
+        private Worksheet GetWorksheet(WorkbookPart workbookPart, SheetDataSource dataSource)
+        {
+            var sheets = workbookPart.Workbook.Sheets;
+            while (sheets.Elements<Sheet>().Count() < dataSource.SheetIndex)
+            {
+                var worksheetPart = workbookPart.AddNewPart<WorksheetPart>();
+                worksheetPart.Worksheet = new Worksheet(new SheetData());
+                sheets.AppendChild(new Sheet()
+                {
+                    Id = workbookPart.GetIdOfPart(worksheetPart),
+                    SheetId = sheets.Elements<Sheet>().Select(u => u.SheetId.Value).DefaultIfEmpty(0u).Max() + 1,
+                    Name = "Sheet" + (sheets.Elements<Sheet>().Count() + 1)
+                });
+            }
+
+            var sheet = sheets.Elements<Sheet>().ElementAt(dataSource.SheetIndex - 1);
+            if (!string.IsNullOrEmpty(dataSource.SheetName))
+            {
+                sheet.Name = dataSource.SheetName;
+            }
+            return ((WorksheetPart)workbookPart.GetPartById(sheet.Id)).Worksheet;
         }
 
         /// <summary>
@@ -204,7 +300,7 @@ namespace Lorrolor.Office.Excel
                 // away and only the explicit widths are applied.
                 if (columns == null)
                 {
-                    worksheet.AppendChild(autoWitdhColumns);
+                    worksheet.InsertBefore(autoWitdhColumns, worksheet.GetFirstChild<SheetData>());
                     return;
                 }
             }
@@ -249,8 +345,11 @@ namespace Lorrolor.Office.Excel
                 }
             }
 
-            // 插入节点
-            worksheet.AppendChild(columns);
+            // 插入节点：新建的列定义放在 sheetData 之前，工作表中已有的保持原位
+            if (columns.Parent == null)
+            {
+                worksheet.InsertBefore(columns, worksheet.GetFirstChild<SheetData>());
+            }
         }
 
         /// <summary>
@@ -504,10 +603,8 @@ namespace Lorrolor.Office.Excel
                     break;
                 case CellDataType.Date:
                     cell.DataType = CellValues.Date;
-                    // Day count from 1900-01-01 minus one, e.g. 1900-03-01 gives 59 days, minus 1
-                    // = 58. Dates after February 1900 come out one lower than the spreadsheet
-                    // serial for the same day, which counts the nonexistent 1900-02-29.
-                    string dateValue = value is DateTime ? ((((DateTime)value) - new DateTime(1900, 1, 1)).Days - 1).ToString() : null;
+                    // The OLE Automation date, which the reader turns back with DateTime.FromOADate.
+                    string dateValue = value is DateTime ? ((DateTime)value).ToOADate().ToString(CultureInfo.InvariantCulture) : null;
                     cell.AppendChild(new CellValue()
                     {
                         Text = dateValue
@@ -519,8 +616,8 @@ namespace Lorrolor.Office.Excel
                     {
                         // 创建共享模板
                         var workBook = _document.WorkbookPart;
-                        // Throws if the workbook has no SharedStringTablePart. The base class is
-                        // expected to create one when shared strings are enabled.
+                        // Throws if the workbook has no SharedStringTablePart. WriteData adds one
+                        // when a source enables shared strings.
                         var sharedString = workBook.SharedStringTablePart.SharedStringTable;
 
                         // 查询单元格是否已经在模板中存在
@@ -615,11 +712,10 @@ namespace Lorrolor.Office.Excel
             }
 
             // 添加合并单元格节点
-            if (worksheet.Elements<SheetData>().Count() > 0)
+            if (mergeCells.Parent == null && worksheet.Elements<SheetData>().Count() > 0)
             {
-                // The element is inserted right after SheetData. A reused MergeCells is already in
-                // the tree and would be inserted a second time. Without SheetData, a new
-                // MergeCells is never attached.
+                // A new element is inserted right after SheetData; a reused MergeCells stays where
+                // it is. Without SheetData, a new MergeCells is never attached.
                 worksheet.InsertAfter(mergeCells, worksheet.Elements<SheetData>().First());
             }
         }

@@ -86,11 +86,14 @@ namespace Lorrolor.Office.Excel
         /// <returns></returns>
         public Stream GetStream()
         {
-            // Save writes the pending package parts into _stream before it is handed out. The
-            // stream stays owned by this generator.
+            // Save writes the pending parts into the package, but on .NET Core the package writes
+            // its zip into _stream only when it is closed; so the package is cloned into a new
+            // stream, which the caller owns, and the clone is closed to write it out.
             this._document.Save();
+            var stream = new MemoryStream();
+            this._document.Clone(stream).Dispose();
 
-            return this._stream;
+            return stream;
         }
 
         /// <summary>

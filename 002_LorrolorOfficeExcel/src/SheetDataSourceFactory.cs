@@ -1,7 +1,6 @@
 namespace Lorrolor.Office.Excel
 {
     using System.Data;
-    using System.Drawing;
     using System.Collections.Generic;
 
     /// <summary>
@@ -80,7 +79,7 @@ namespace Lorrolor.Office.Excel
                         {
                             HorizontalAlignment = Horizontal.Center,
                             VerticalAlignment = Vertical.Center,
-                            Background = Color.LightSkyBlue,
+                            Background = "#87CEFA",
                             FontBold = true
                         }
                     },
@@ -167,7 +166,7 @@ namespace Lorrolor.Office.Excel
                         {
                             HorizontalAlignment = Horizontal.Center,
                             VerticalAlignment = Vertical.Center,
-                            Background = Color.LightSkyBlue,
+                            Background = "#87CEFA",
                             FontBold = true
                         }
                     },

@@ -194,6 +194,8 @@ namespace StyleBuilder
                 }
                 sb.Append("0");
             }
+            // The negative section takes the same decimals as the positive one, e.g. ".00".
+            var decimals = sb.ToString(1, sb.Length - 1);
             // Prepending "#," to "0.00" gives "#,0.00", which turns on thousands grouping.
             if (format.IsThreeComma)
             {
@@ -203,13 +205,12 @@ namespace StyleBuilder
             // escaped with backslashes so they appear literally.
             if (format.IsNegativeRed)
             {
-                sb.AppendFormat(";[Red]\\(#,##0{0}\\)", sb.ToString());
+                sb.AppendFormat(";[Red]\\(#,##0{0}\\)", decimals);
             }
             else
             {
-                // With DigitsCount 2 and no grouping, the full code is "0.00;\(#,##0\)". The
-                // negative section gets no decimal places.
-                sb.AppendFormat(";\\(#,##0{0}\\)", "");
+                // With DigitsCount 2 and no grouping, the full code is "0.00;\(#,##0.00\)".
+                sb.AppendFormat(";\\(#,##0{0}\\)", decimals);
             }
             NumberingFormat numberingFormat = new NumberingFormat
             {
@@ -262,15 +263,15 @@ namespace StyleBuilder
             cellFormat.ApplyFill = true;
             var boder = new Border
             {
-                LeftBorder = new LeftBorder { Style = cellStyle.BorderThickness.Left, Color = new Color { Indexed = 64 } },
-                RightBorder = new RightBorder { Style = cellStyle.BorderThickness.Right, Color = new Color { Indexed = 64 } },
-                TopBorder = new TopBorder { Style = cellStyle.BorderThickness.Top, Color = new Color { Indexed = 64 } },
-                BottomBorder = new BottomBorder { Style = cellStyle.BorderThickness.Bottom, Color = new Color { Indexed = 64 } }
+                LeftBorder = new LeftBorder { Style = (BorderStyleValues)cellStyle.BorderThickness.Left, Color = new Color { Indexed = 64 } },
+                RightBorder = new RightBorder { Style = (BorderStyleValues)cellStyle.BorderThickness.Right, Color = new Color { Indexed = 64 } },
+                TopBorder = new TopBorder { Style = (BorderStyleValues)cellStyle.BorderThickness.Top, Color = new Color { Indexed = 64 } },
+                BottomBorder = new BottomBorder { Style = (BorderStyleValues)cellStyle.BorderThickness.Bottom, Color = new Color { Indexed = 64 } }
             };
             cellFormat.BorderId = Append(boder);
             cellFormat.ApplyBorder = true;
             cellFormat.ApplyAlignment = true;
-            cellFormat.Alignment = new Alignment { Horizontal = cellStyle.HorizontalAlignment, Vertical = cellStyle.VerticalAlignment };
+            cellFormat.Alignment = new Alignment { Horizontal = (HorizontalAlignmentValues)cellStyle.HorizontalAlignment, Vertical = (VerticalAlignmentValues)cellStyle.VerticalAlignment };
             if (numFormatId != null)
             {
                 cellFormat.NumberFormatId = numFormatId.Value;
@@ -372,7 +373,7 @@ namespace StyleBuilder
                 {
                     FontSize = new FontSize() { Val = 11 },
                     Color = new Color { Theme = 1 },
-                    FontName = new FontName() { Val = "" },
+                    FontName = new FontName() { Val = "宋体" },
                     FontFamilyNumbering = new FontFamilyNumbering() { Val = 2 },
                     FontScheme = new FontScheme() { Val = FontSchemeValues.Minor }
                 };
