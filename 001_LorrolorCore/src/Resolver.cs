@@ -98,12 +98,16 @@ namespace Lorrolor.Core
             public override object Resolve()
             {
                 // The instance is created lazily on the first call, and later calls return that
-                // same object.
-                if (instance == null)
+                // same object. Resolve runs under the shared read lock, so concurrent first calls
+                // are serialized here and only one of them creates it.
+                lock (this)
                 {
-                    instance = Activator.CreateInstance(Type);
+                    if (instance == null)
+                    {
+                        instance = Activator.CreateInstance(Type);
+                    }
+                    return instance;
                 }
-                return instance;
             }
 
             #endregion

@@ -1,4 +1,6 @@
 using System;
+using System.Threading;
+using System.Threading.Tasks;
 using Lorrolor.Core;
 using Xunit;
 
@@ -22,6 +24,17 @@ namespace Lorrolor.Tests
         {
             public Outer() { this.Inner = Resolver.Default.Resolve<Inner>(); }
             public Inner Inner { get; }
+        }
+        class Slow
+        {
+            public static readonly ManualResetEventSlim Entered = new ManualResetEventSlim();
+            static readonly Barrier SecondConstructor = new Barrier(2);
+            public Slow()
+            {
+                Entered.Set();
+                // A second constructor running at the same time meets this one here at once.
+                SecondConstructor.SignalAndWait(TimeSpan.FromMilliseconds(500));
+            }
         }
 
         [Fact]
@@ -73,6 +86,19 @@ namespace Lorrolor.Tests
             Resolver.Default.Register<Outer>(typeof(Outer));
 
             Assert.Same(Resolver.Default.Resolve<Inner>(), Resolver.Default.Resolve<Outer>().Inner);
+        }
+
+        [Fact]
+        public void ConcurrentFirstResolvesOfASingletonShareOneInstance()
+        {
+            Resolver.Default.Register<Slow>(typeof(Slow));
+
+            Func<Task<Slow>> resolve = () => Task.Factory.StartNew(() => Resolver.Default.Resolve<Slow>(), TaskCreationOptions.LongRunning);
+            var first = resolve();
+            Assert.True(Slow.Entered.Wait(TimeSpan.FromSeconds(5)));
+            var second = resolve();
+
+            Assert.Same(first.Result, second.Result);
         }
     }
 }
