@@ -2,6 +2,7 @@ namespace Lorrolor.Office.Excel
 {
     using System;
     using System.Data;
+    using System.Globalization;
     using System.Linq;
     using System.IO;
     using DocumentFormat.OpenXml.Spreadsheet;
@@ -50,8 +51,8 @@ namespace Lorrolor.Office.Excel
             }
 
             DataSet dataSet = null;
-            // Any failure, such as a bad part id or a shared-string index out of range, is
-            // swallowed. The result is then either null or a partly filled set.
+            // Any failure, such as a bad part id or a shared-string index out of range, is passed
+            // on to the caller, so a partly filled set is never returned.
             try
             {
                 var workbookPart = _document.WorkbookPart;
@@ -66,9 +67,13 @@ namespace Lorrolor.Office.Excel
                         var dataTable = new DataTable();
                         dataTable.TableName = sheet.Name;
 
-                        var worksheetPart = (WorksheetPart)workbookPart.GetPartById(sheet.Id);
-                        // First() throws when a worksheet has no SheetData. The catch below
-                        // absorbs that and stops the read.
+                        // A chart sheet has no cells and gets no table.
+                        var worksheetPart = workbookPart.GetPartById(sheet.Id) as WorksheetPart;
+                        if (worksheetPart == null)
+                        {
+                            continue;
+                        }
+                        // First() throws when a worksheet has no SheetData, which stops the read.
                         var sheetData = worksheetPart.Worksheet.Elements<SheetData>().First();
                         var rows = sheetData.Elements<Row>().ToList();
                         rows.ForEach(row =>
@@ -127,6 +132,7 @@ namespace Lorrolor.Office.Excel
             }
             catch (Exception)
             {
+                throw;
             }
 
             return dataSet;
@@ -168,11 +174,16 @@ namespace Lorrolor.Office.Excel
                 {
                     // 当前单元格的数据类型：日期
                     double OADate;
+                    DateTime date;
                     if (double.TryParse(inputValue.ToString(), out OADate))
                     {
-                        // Values typed as Date are read as OLE Automation serial numbers. Text
-                        // that does not parse stays raw.
+                        // Values typed as Date are read as OLE Automation serial numbers or as
+                        // ISO 8601 text. Text that does not parse stays raw.
                         inputValue = DateTime.FromOADate(OADate);
+                    }
+                    else if (DateTime.TryParse(inputValue.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out date))
+                    {
+                        inputValue = date;
                     }
                 }
                 else if (cell.DataType == CellValues.InlineString)

@@ -186,9 +186,10 @@ namespace Lorrolor.Office.Excel
                 {
                     contentRow = new Row() { RowIndex = (uint)rowIndex };
                 }
-                // Columns before the start column are padded with empty cells without a reference.
-                // For ColumnIndex 3, two blank cells come before the data.
-                for (int c = 1; c < dataSource.ColumnIndex; c++)
+                // Columns before the start column of a new row are padded with empty cells without a
+                // reference; the template row keeps its own cells there. For ColumnIndex 3, two
+                // blank cells come before the data.
+                for (int c = 1; isAppendChild && c < dataSource.ColumnIndex; c++)
                 {
                     contentRow.AppendChild(new Cell());
                 }
@@ -404,9 +405,8 @@ namespace Lorrolor.Office.Excel
 
             // 写入数字格式
             var numberFormatIndexs = new Dictionary<NumberFormat, uint>();
-            // Grouping assumes every non-null DataStyle has a CellStyle. A null CellStyle throws
-            // here before the null check further down is reached.
-            var groupNumberFormats = styles.GroupBy(u => u.CellStyle.NumberFormat);
+            // A DataStyle without a CellStyle has no number format to add.
+            var groupNumberFormats = styles.Where(u => u.CellStyle != null).GroupBy(u => u.CellStyle.NumberFormat);
             uint numberFormatIndex;
             foreach (var item in groupNumberFormats)
             {
@@ -422,9 +422,8 @@ namespace Lorrolor.Office.Excel
                 var cellStyle = group.Key;
                 if (cellStyle == null)
                 {
-                    // Returns rather than skips, so any styles in later groups are left
-                    // unregistered.
-                    return;
+                    // Skipped, so the styles in later groups are still registered.
+                    continue;
                 }
 
                 // 判断是否存在数字格式
@@ -543,10 +542,11 @@ namespace Lorrolor.Office.Excel
         {
             if (dataStyle == null)
             {
-                // Any fallback to DataStyle.Default writes through to that shared instance when a
-                // template style index rewrites DataType below.
                 dataStyle = DataStyle.Default;
             }
+            // A template style index decides the type below without changing the DataStyle,
+            // which is shared by other cells and, for DataStyle.Default, by every writer.
+            var dataType = dataStyle.DataType;
 
             // 创建单元格
             var cell = new Cell();
@@ -557,8 +557,9 @@ namespace Lorrolor.Office.Excel
             {
                 uint index = 0;
                 // Without a template style, the index comes from the cache filled by
-                // CreateCellStyle. Uncached styles leave StyleIndex unset, which means style 0.
-                if (this._cellStyleIndexs.TryGetValue(dataStyle.CellStyle, out index))
+                // CreateCellStyle. Uncached or missing styles leave StyleIndex unset, which means
+                // style 0.
+                if (dataStyle.CellStyle != null && this._cellStyleIndexs.TryGetValue(dataStyle.CellStyle, out index))
                 {
                     cell.StyleIndex = index;
                 }
@@ -572,13 +573,11 @@ namespace Lorrolor.Office.Excel
                 var isNumberFormat = this.styleSheetWriter.GetIsNumberFormatFromStyleIndex((int)cellStyleIndex.Value);
                 if (isNumberFormat)
                 {
-                    // This changes the DataStyle passed in, so the type stays changed for later
-                    // cells that use the same object.
-                    dataStyle.DataType = CellDataType.Number;
+                    dataType = CellDataType.Number;
                 }
                 else
                 {
-                    dataStyle.DataType = CellDataType.String;
+                    dataType = CellDataType.String;
                 }
             }
 
@@ -591,7 +590,7 @@ namespace Lorrolor.Office.Excel
             }
 
             // 写入数据
-            switch (dataStyle.DataType)
+            switch (dataType)
             {
                 case CellDataType.Number:
                     // 创建指明数据类型的单元格
@@ -603,8 +602,8 @@ namespace Lorrolor.Office.Excel
                     break;
                 case CellDataType.Date:
                     cell.DataType = CellValues.Date;
-                    // The OLE Automation date, which the reader turns back with DateTime.FromOADate.
-                    string dateValue = value is DateTime ? ((DateTime)value).ToOADate().ToString(CultureInfo.InvariantCulture) : null;
+                    // A date-typed cell holds ISO 8601 text, which the reader turns back into a date.
+                    string dateValue = value is DateTime ? ((DateTime)value).ToString("s", CultureInfo.InvariantCulture) : null;
                     cell.AppendChild(new CellValue()
                     {
                         Text = dateValue
@@ -645,12 +644,11 @@ namespace Lorrolor.Office.Excel
                             GenerateSharedStringTable(sharedString, valueStr);
                         }
 
-                        // Both counts are set to the hit index plus one, not the table size.
-                        // Reusing an early string in a long table lowers Count and UniqueCount
-                        // below the number of items.
-                        sharedString.Count = valueIndex + 1;
+                        // Both counts are set to the number of items in the table.
+                        var itemCount = (uint)sharedString.Elements<SharedStringItem>().Count();
+                        sharedString.Count = itemCount;
 
-                        sharedString.UniqueCount = valueIndex + 1;
+                        sharedString.UniqueCount = itemCount;
 
                         // 创建指明数据类型和索引的单元格
                         cell.DataType = CellValues.SharedString;

@@ -65,9 +65,9 @@ namespace Lorrolor.Office.Excel
                     // SaveAs.
                     this._document = SpreadsheetDocument.Open(newStream, this._isEditable, new OpenSettings { AutoSave = false });
                 }
-                catch (System.Exception)
+                catch (System.Exception) when (!this._isEditable)
                 {
-                    // 忽略
+                    // 读取器忽略无法打开的文档；写入器的模板错误照常抛出
                 }
             }
             else if (this._isEditable)

@@ -24,7 +24,7 @@ namespace Lorrolor.Office.Excel
             }
 
             // Works on a copy so the caller's table never gains the two inserted rows.
-            var dataTableClone = dataTable.Copy();
+            var dataTableClone = CopyWithObjectColumns(dataTable);
 
             // 创建标题行
             var titleRow = dataTableClone.NewRow();
@@ -37,8 +37,8 @@ namespace Lorrolor.Office.Excel
 
             // 创建标题行—列标题
             var columnTitleRow = dataTableClone.NewRow();
-            // Every column receives its name as text. If a column is typed, for example as int,
-            // assigning a name it cannot convert to will throw.
+            // Every column receives its name as text; the copy's columns hold any value, so a
+            // column typed as int takes it too.
             for (int i = 0; i < dataTableClone.Columns.Count; i++)
             {
                 columnTitleRow[i] = dataTableClone.Columns[i].ColumnName;
@@ -135,7 +135,7 @@ namespace Lorrolor.Office.Excel
             }
 
             // The copy keeps the caller's table free of the header row.
-            var dataTableClone = dataTable.Copy();
+            var dataTableClone = CopyWithObjectColumns(dataTable);
 
             // 创建列标题行
             var columnTitleRow = dataTableClone.NewRow();
@@ -195,6 +195,27 @@ namespace Lorrolor.Office.Excel
             };
 
             return source;
+        }
+
+        /// <summary>
+        /// 复制数据表，各列改为不限长度、不带表达式的 object 列，使标题文本与原类型的数据可以同列存放。
+        /// </summary>
+        /// <param name="dataTable">数据源。</param>
+        /// <returns>数据表的副本，数据保留原来的类型。</returns>
+        private static DataTable CopyWithObjectColumns(DataTable dataTable)
+        {
+            var dataTableClone = dataTable.Clone();
+            foreach (DataColumn column in dataTableClone.Columns)
+            {
+                column.Expression = null;
+                column.MaxLength = -1;
+                column.DataType = typeof(object);
+            }
+            foreach (DataRow row in dataTable.Rows)
+            {
+                dataTableClone.ImportRow(row);
+            }
+            return dataTableClone;
         }
     }
 }

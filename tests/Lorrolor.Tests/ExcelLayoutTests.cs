@@ -12,13 +12,13 @@ namespace Lorrolor.Tests
         {
             var table = new DataTable();
             table.Columns.Add("Name");
-            table.Columns.Add("Amount");
-            table.Rows.Add("abc", "1");
+            table.Columns.Add("Amount", typeof(int));
+            table.Rows.Add("abc", 1);
 
             var source = SheetDataSourceFactory.CreateHeaderTable(table);
 
             Assert.Equal(new object[] { "Name", "Amount" }, source.Data.Rows[0].ItemArray);
-            Assert.Equal(new object[] { "abc", "1" }, source.Data.Rows[1].ItemArray);
+            Assert.Equal(new object[] { "abc", 1 }, source.Data.Rows[1].ItemArray);
             Assert.Single(table.Rows);
             var header = source.DataStyles.Single(u => u.RowIndex == 1).CellStyle;
             Assert.True(header.FontBold);

@@ -74,7 +74,7 @@ namespace Lorrolor.Tests
         }
 
         [Fact]
-        public void NegativeNumberFormatKeepsThePositiveDecimals()
+        public void NumberFormatsTakeCustomIdsAndTheNegativeKeepsThePositiveDecimals()
         {
             using (var writer = new DefaultWriter())
             {
@@ -84,6 +84,7 @@ namespace Lorrolor.Tests
                     {
                         DataStyles = new[]
                         {
+                            new DataStyle { CellStyle = null },
                             NumberStyle(new NumberFormat { IsThreeComma = true, DigitsCount = 2, IsNegativeRed = true }),
                             NumberStyle(new NumberFormat { DigitsCount = 1 })
                         }
@@ -92,9 +93,11 @@ namespace Lorrolor.Tests
 
                 using (var document = SpreadsheetDocument.Open(new MemoryStream(((MemoryStream)writer.GetStream()).ToArray()), false))
                 {
-                    var codes = document.WorkbookPart.WorkbookStylesPart.Stylesheet.NumberingFormats
-                        .Elements<NumberingFormat>().Select(u => u.FormatCode.Value);
-                    Assert.Equal(new[] { @"#,0.00;[Red]\(#,##0.00\)", @"0.0;\(#,##0.0\)" }, codes);
+                    var stylesheet = document.WorkbookPart.WorkbookStylesPart.Stylesheet;
+                    var formats = stylesheet.NumberingFormats.Elements<NumberingFormat>();
+                    Assert.Equal(new[] { @"#,0.00;[Red]\(#,##0.00\)", @"0.0;\(#,##0.0\)" }, formats.Select(u => u.FormatCode.Value));
+                    Assert.Equal(new uint[] { 164, 165 }, formats.Select(u => u.NumberFormatId.Value));
+                    Assert.Equal(new uint[] { 0, 164, 165 }, stylesheet.CellFormats.Elements<CellFormat>().Select(u => u.NumberFormatId.Value));
                 }
             }
         }

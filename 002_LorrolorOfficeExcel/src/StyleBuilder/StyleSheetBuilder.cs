@@ -173,15 +173,16 @@ namespace StyleBuilder
         }
         /// <summary>
         /// Builds a format code from the style description and stores it under the next free id,
-        /// which is the largest existing id plus one. The returned value is the NumberFormatId to
-        /// put on a cell format, not a position in the list.
+        /// which is the largest existing id plus one, and at least 164: the ids below are the
+        /// built-in formats. The returned value is the NumberFormatId to put on a cell format, not
+        /// a position in the list.
         /// </summary>
         internal uint AppendNumberingFormat(Lorrolor.Office.Excel.NumberFormat format)
         {
-            UInt32Value id = 0;
+            UInt32Value id = 163;
             if (_stylesheet.NumberingFormats != null)
             {
-                id = _stylesheet.NumberingFormats.Elements<NumberingFormat>().Max(u => u.NumberFormatId);
+                id = Math.Max(id, _stylesheet.NumberingFormats.Elements<NumberingFormat>().Max(u => u.NumberFormatId));
             }
             // For DigitsCount 2 the positive part is "0.00". For DigitsCount 0 no decimal point is
             // added and the part stays "0".
