@@ -18,7 +18,7 @@ namespace Lorrolor.Office.Excel
             /// Decodes nothing: the string with this id is hidden, so the call always throws.
             /// </summary>
             /// <param name="id">字符串编号</param>
-            internal static string iAGT7PZUW(int id)
+            internal static string GetString(int id)
             {
                 throw new NotSupportedException(string.Format(
                     "The string {0} of the library's string table is hidden and is not decoded by this stand-in (stubs/ResourceLookup.cs).", id));

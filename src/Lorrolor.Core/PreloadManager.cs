@@ -83,18 +83,18 @@ namespace Lorrolor.Core
                     // UI-thread components are queued on the dispatcher at Background priority, so
                     // Load returns before they run. An IDispatcher must already be registered with
                     // Resolver.Default by the time this runs.
-                    Resolver.Default.Resolve<IDispatcher>().BeginInvoke(DispatcherPriority.Background, new Action(LoadInUIThread));
+                    Resolver.Default.Resolve<IDispatcher>().BeginInvoke(DispatcherPriority.Background, new Action(LoadPreload));
                 }
                 else
                 {
                     // Other components run as thread-pool tasks, so they may run at the same time
                     // as each other and as the UI-thread items.
-                    Task.Factory.StartNew(LoadInUIThread);
+                    Task.Factory.StartNew(LoadPreload);
                 }
 
             }
 
-            private void LoadInUIThread()
+            private void LoadPreload()
             {
                 m_preload.Load();
             }

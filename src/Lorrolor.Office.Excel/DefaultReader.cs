@@ -173,13 +173,13 @@ namespace Lorrolor.Office.Excel
                 else if (cell.DataType == CellValues.Date)
                 {
                     // 当前单元格的数据类型：日期
-                    double OADate;
+                    double oaDate;
                     DateTime date;
-                    if (double.TryParse(inputValue.ToString(), out OADate))
+                    if (double.TryParse(inputValue.ToString(), out oaDate))
                     {
                         // Values typed as Date are read as OLE Automation serial numbers or as
                         // ISO 8601 text. Text that does not parse stays raw.
-                        inputValue = DateTime.FromOADate(OADate);
+                        inputValue = DateTime.FromOADate(oaDate);
                     }
                     else if (DateTime.TryParse(inputValue.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out date))
                     {

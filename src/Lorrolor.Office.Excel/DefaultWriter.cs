@@ -295,13 +295,13 @@ namespace Lorrolor.Office.Excel
             // 如果为自动宽度
             if (autoColumnWidth)
             {
-                var autoWitdhColumns = GetAutoWidthColumns(data);
+                var autoWidthColumns = GetAutoWidthColumns(data);
                 // When no Columns element exists yet, the computed widths are used as they are and
-                // columnWidths is ignored. When one already exists, autoWitdhColumns is thrown
+                // columnWidths is ignored. When one already exists, autoWidthColumns is thrown
                 // away and only the explicit widths are applied.
                 if (columns == null)
                 {
-                    worksheet.InsertBefore(autoWitdhColumns, worksheet.GetFirstChild<SheetData>());
+                    worksheet.InsertBefore(autoWidthColumns, worksheet.GetFirstChild<SheetData>());
                     return;
                 }
             }

@@ -28,10 +28,10 @@ namespace Lorrolor.Office.Excel
             {
                 stream = File.Open(filePath, FileMode.Open, FileAccess.Read, FileShare.Read);
             }
-            this.InitDocment(stream);
+            this.InitDocument(stream);
             if (stream != null)
             {
-                // It is safe to close this here, because InitDocment has already copied the
+                // It is safe to close this here, because InitDocument has already copied the
                 // contents into its own MemoryStream.
                 stream.Close();
                 stream.Dispose();
@@ -41,10 +41,10 @@ namespace Lorrolor.Office.Excel
         protected DocumentGenerator(Stream stream, bool isEditable)
         {
             this._isEditable = isEditable;
-            this.InitDocment(stream);
+            this.InitDocument(stream);
         }
 
-        private void InitDocment(Stream stream)
+        private void InitDocument(Stream stream)
         {
             this._documentType = SpreadsheetDocumentType.Workbook;
 

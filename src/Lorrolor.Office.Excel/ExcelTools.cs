@@ -17,10 +17,10 @@ namespace Lorrolor.Office.Excel
         public static string GetCellName(int rowIndex, int columnIndex)
         {
             // Returns the empty string unless both the row and the column are at least 1.
-            string nameStr = string.Empty;
+            string cellName = string.Empty;
             if (columnIndex > 0 && rowIndex > 0)
             {
-                string str2 = string.Empty;
+                string columnLetters = string.Empty;
                 while (columnIndex > 0)
                 {
                     // Column letters have no zero digit, so a remainder of 0 means 'Z'. One is
@@ -28,20 +28,20 @@ namespace Lorrolor.Office.Excel
                     // gives 'A'.
                     if ((columnIndex % 26) == 0)
                     {
-                        str2 = string.Format(ResourceLookup.StringTable.iAGT7PZUW(752), 'Z', str2);
+                        columnLetters = string.Format(ResourceLookup.StringTable.GetString(752), 'Z', columnLetters);
                         columnIndex = (columnIndex / 26) - 1;
                     }
                     else
                     {
                         // Adding 64 maps remainders 1..25 to 'A'..'Y'. For example, 28 gives 28%26
                         // = 2, which is 'B', then 28/26 = 1 gives 'A', so the result is "AB".
-                        str2 = string.Format(ResourceLookup.StringTable.iAGT7PZUW(752), (char)(columnIndex % 26 + 64), str2);
+                        columnLetters = string.Format(ResourceLookup.StringTable.GetString(752), (char)(columnIndex % 26 + 64), columnLetters);
                         columnIndex /= 26;
                     }
                 }
-                nameStr = string.Format(ResourceLookup.StringTable.iAGT7PZUW(752), str2, rowIndex);
+                cellName = string.Format(ResourceLookup.StringTable.GetString(752), columnLetters, rowIndex);
             }
-            return nameStr;
+            return cellName;
         }
 
         /// <summary>
@@ -57,14 +57,14 @@ namespace Lorrolor.Office.Excel
             }
             // Lowercasing lets "ab" and "AB" both give 28. Characters outside a..z are not
             // rejected.
-            char[] chArray = columnName.ToLower().ToCharArray();
-            int num = 0;
-            for (int i = 0; i < chArray.Length; i++)
+            char[] letters = columnName.ToLower().ToCharArray();
+            int columnIndex = 0;
+            for (int i = 0; i < letters.Length; i++)
             {
                 // This is a base-26 sum with 'a' = 1. For example, "AB" gives 1*26 + 2 = 28.
-                num += ((chArray[i] - 'a') + 1) * ((int)Math.Pow(26.0, (double)((chArray.Length - i) - 1)));
+                columnIndex += ((letters[i] - 'a') + 1) * ((int)Math.Pow(26.0, (double)((letters.Length - i) - 1)));
             }
-            return num;
+            return columnIndex;
         }
     }
 }

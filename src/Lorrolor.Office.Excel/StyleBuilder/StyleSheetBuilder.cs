@@ -23,7 +23,7 @@ namespace StyleBuilder
         /// </summary>
         internal static StyleSheetBuilder Create()
         {
-            return new StyleSheetBuilder(GetDefultStylesheet());
+            return new StyleSheetBuilder(GetDefaultStylesheet());
         }
         internal static StyleSheetBuilder Create(Stylesheet stylesheet)
         {
@@ -42,7 +42,7 @@ namespace StyleBuilder
             }
             if (workbookPart.WorkbookStylesPart.Stylesheet == null)
             {
-                workbookPart.WorkbookStylesPart.Stylesheet = GetDefultStylesheet();
+                workbookPart.WorkbookStylesPart.Stylesheet = GetDefaultStylesheet();
             }
             return new StyleSheetBuilder(workbookPart.WorkbookStylesPart.Stylesheet);
         }
@@ -262,14 +262,14 @@ namespace StyleBuilder
             };
             cellFormat.FillId = Append(fill);
             cellFormat.ApplyFill = true;
-            var boder = new Border
+            var border = new Border
             {
                 LeftBorder = new LeftBorder { Style = (BorderStyleValues)cellStyle.BorderThickness.Left, Color = new Color { Indexed = 64 } },
                 RightBorder = new RightBorder { Style = (BorderStyleValues)cellStyle.BorderThickness.Right, Color = new Color { Indexed = 64 } },
                 TopBorder = new TopBorder { Style = (BorderStyleValues)cellStyle.BorderThickness.Top, Color = new Color { Indexed = 64 } },
                 BottomBorder = new BottomBorder { Style = (BorderStyleValues)cellStyle.BorderThickness.Bottom, Color = new Color { Indexed = 64 } }
             };
-            cellFormat.BorderId = Append(boder);
+            cellFormat.BorderId = Append(border);
             cellFormat.ApplyBorder = true;
             cellFormat.ApplyAlignment = true;
             cellFormat.Alignment = new Alignment { Horizontal = (HorizontalAlignmentValues)cellStyle.HorizontalAlignment, Vertical = (VerticalAlignmentValues)cellStyle.VerticalAlignment };
@@ -359,7 +359,7 @@ namespace StyleBuilder
         /// border, one cell style format and one cell format. Index 0 in each list is the default
         /// that new cell formats start from.
         /// </summary>
-        private static Stylesheet GetDefultStylesheet()
+        private static Stylesheet GetDefaultStylesheet()
         {
             // Declaring x14ac as ignorable lets readers that do not know that namespace skip its
             // content instead of rejecting the file.
