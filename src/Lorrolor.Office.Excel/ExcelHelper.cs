@@ -17,12 +17,8 @@ namespace Lorrolor.Office.Excel
         /// <returns></returns>
         public static DataSet ReadExcel(string fileName)
         {
-            DataSet result = null;
-
             IExcelReader reader = new DefaultReader(fileName);
-            result = reader.GetData();
-
-            return result;
+            return reader.GetData();
         }
 
         /// <summary>
@@ -33,12 +29,8 @@ namespace Lorrolor.Office.Excel
         /// <returns></returns>
         public static DataSet ReadExcel(Stream stream)
         {
-            DataSet result = null;
-
             IExcelReader reader = new DefaultReader(stream);
-            result = reader.GetData();
-
-            return result;
+            return reader.GetData();
         }
 
         /// <summary>

@@ -48,7 +48,6 @@ namespace Lorrolor.Office.Excel
         /// <para>获取Excel单元格的列索引</para>
         /// </summary>
         /// <param name="columnName">列名称</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static int GetCellColumnIndex(string columnName)
         {
             if (string.IsNullOrEmpty(columnName))
@@ -62,7 +61,7 @@ namespace Lorrolor.Office.Excel
             for (int i = 0; i < letters.Length; i++)
             {
                 // This is a base-26 sum with 'a' = 1. For example, "AB" gives 1*26 + 2 = 28.
-                columnIndex += ((letters[i] - 'a') + 1) * ((int)Math.Pow(26.0, (double)((letters.Length - i) - 1)));
+                columnIndex += ((letters[i] - 'a') + 1) * ((int)Math.Pow(26.0, (letters.Length - i) - 1));
             }
             return columnIndex;
         }

@@ -48,8 +48,8 @@ namespace Lorrolor.Office.Excel
             dataTableClone.Rows.InsertAt(columnTitleRow, 1);
 
             // Style rows 1 and 2 target the title and header rows, which are the first two sheet
-            // rows. RowIndex 0 appears to act as a catch-all default and is left as configured.
-            var source = new SheetDataSource()
+            // rows. The style with RowIndex 0 and ColumnIndex 0 applies to every other cell.
+            return new SheetDataSource()
             {
                 SheetName = title,
                 AutoColumnWidth = true,
@@ -96,15 +96,16 @@ namespace Lorrolor.Office.Excel
                 },
                 MergePoints = new List<MergePoint>()
                 {
+                    // The merge is built from the original column count, which equals the clone's.
+                    // For a 5-column table it spans row 1, columns 1 to 5.
                     new MergePoint(1, 1, 1, dataTable.Columns.Count)
                 },
                 RowHeights = new List<RowHeight>()
                 {
                     new RowHeight()
                     {
-                        // The row-height indices here appear to be 0-based relative to the data,
-                        // unlike the 1-based style rows. The title row takes height 35 and other
-                        // rows take 20, so do not align the two sets without checking the writer.
+                        // RowIndex 0 sets the height of every row, and the others count rows from
+                        // 1 as the style rows do: the title row takes height 35, the rest 20.
                         RowIndex = 0,
                         Height = 20
                     },
@@ -115,10 +116,6 @@ namespace Lorrolor.Office.Excel
                     }
                 }
             };
-
-            // The merge is built from the original column count, which equals the clone's. For a
-            // 5-column table it spans row 1, columns 1 to 5.
-            return source;
         }
 
         /// <summary>
@@ -149,7 +146,7 @@ namespace Lorrolor.Office.Excel
 
             // No SheetName is set, so the default sheet name applies. No merge is needed without a
             // title row.
-            var source = new SheetDataSource()
+            return new SheetDataSource()
             {
                 AutoColumnWidth = true,
                 Data = dataTableClone,
@@ -193,8 +190,6 @@ namespace Lorrolor.Office.Excel
                     }
                 }
             };
-
-            return source;
         }
 
         /// <summary>

@@ -215,7 +215,7 @@ namespace StyleBuilder
             }
             NumberingFormat numberingFormat = new NumberingFormat
             {
-                NumberFormatId = (UInt32Value)(id + 1),
+                NumberFormatId = id + 1,
                 FormatCode = sb.ToString()
             };
             // The numbering format must be stored before its id is used by a cell format, or the
@@ -308,8 +308,7 @@ namespace StyleBuilder
             {
                 return null;
             }
-            var numberformat = _stylesheet.NumberingFormats.Elements<NumberingFormat>().ToList().FirstOrDefault(u => u.NumberFormatId.Value == id);
-            return numberformat;
+            return _stylesheet.NumberingFormats.Elements<NumberingFormat>().FirstOrDefault(u => u.NumberFormatId.Value == id);
         }
         /// <summary>
         /// True only when the format both applies a number format and uses a non-zero id. Id 0 is
@@ -322,7 +321,7 @@ namespace StyleBuilder
             {
                 return false;
             }
-            var isApplyNumberFormat = cellformat.ApplyNumberFormat != null && (bool)cellformat.ApplyNumberFormat;
+            var isApplyNumberFormat = cellformat.ApplyNumberFormat != null && cellformat.ApplyNumberFormat.Value;
             if (!isApplyNumberFormat || cellformat.NumberFormatId == null)
             {
                 return false;
